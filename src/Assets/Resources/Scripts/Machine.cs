@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Machine : MonoBehaviour
+{
+    public Transform TRANS_COIN_SPAWN;
+
+    public void Main()
+    {
+
+    }
+}
