@@ -18,4 +18,8 @@ public class CrossPromo : MonoBehaviour {
 		
 		PlayerPrefs.SetInt("cp_points_rec", cp_points + pref_cp_points_rec);
 	}
+
+	public void start_cross_promo(){
+		TapjoyAndroid.showOffers();
+	}
 }

@@ -604,4 +604,16 @@ public partial class Spawner : MonoBehaviour {
 		
 		if ( remove_coin ) Remove_Coin( coin_transform.gameObject );
 	}
+	
+	public virtual void Remove_Coin( GameObject coin )
+	{
+		m_gold_coins_in_game.Remove( coin );
+		m_gold_coins_using_box_in_game.Remove( coin );
+		for ( int i = 0; i < m_special_coins_in_game.Count; i++ )
+		{
+			if ( (GameObject)m_special_coins_in_game[i] == coin ) m_special_coins_in_game.RemoveAt( i );
+		}
+		
+		Destroy( coin );
+	}
 }

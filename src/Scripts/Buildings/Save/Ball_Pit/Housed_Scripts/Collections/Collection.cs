@@ -226,7 +226,7 @@ public class Collection : MonoBehaviour
         }
 		else if(COLLECTION_TYPE == "Vampire Teeth")
 		{
-			State.Set_Current_Coin_Shower_Index();
+			State.Set_Current_XP_Bonus_Value();
 		}
 		else if(COLLECTION_TYPE == "Zombies in Costumes")
 		{
