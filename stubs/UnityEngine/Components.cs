@@ -19,7 +19,7 @@ namespace UnityEngine
         public float dynamicFriction = 0.6f;
     }
 
-    // A box of its object's world scale around its world position.
+    // A box of its object's world scale around its world position, turned as the object is.
     public sealed class Collider : Component
     {
         public bool enabled = true;
@@ -33,19 +33,6 @@ namespace UnityEngine
         }
 
         internal override void Remap(Dictionary<Object, Object> copies) { }
-
-        internal Vector3 Half_Extents()
-        {
-            Quaternion rotation = transform.rotation;
-            Vector3 half = transform.lossyScale * 0.5f;
-            Vector3 extents = new Vector3();
-            foreach ((Vector3 axis, float length) in new[] { (new Vector3(1, 0, 0), half.x), (new Vector3(0, 1, 0), half.y), (new Vector3(0, 0, 1), half.z) })
-            {
-                Vector3 world_axis = rotation * axis;
-                extents += new Vector3(Math.Abs(world_axis.x * length), Math.Abs(world_axis.y * length), Math.Abs(world_axis.z * length));
-            }
-            return extents;
-        }
     }
 
     public sealed class Material : Object
@@ -134,18 +121,20 @@ namespace UnityEngine
             {
                 Collider collider = game_object.collider;
                 if (!game_object.active || collider == null || !collider.enabled) continue;
-                Vector3 center = game_object.transform.position, half = collider.Half_Extents();
+                Quaternion inverse = Quaternion.Inverse(game_object.transform.rotation);
+                Vector3 local_origin = inverse * (ray.origin - game_object.transform.position), local_direction = inverse * ray.direction;
+                Vector3 half = game_object.transform.lossyScale * 0.5f;
                 float enter = 0, leave = float.MaxValue;
-                float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, direction = { ray.direction.x, ray.direction.y, ray.direction.z };
-                float[] low = { center.x - half.x, center.y - half.y, center.z - half.z }, high = { center.x + half.x, center.y + half.y, center.z + half.z };
+                float[] origin = { local_origin.x, local_origin.y, local_origin.z }, direction = { local_direction.x, local_direction.y, local_direction.z };
+                float[] high = { Math.Abs(half.x), Math.Abs(half.y), Math.Abs(half.z) };
                 for (int axis = 0; axis < 3 && enter <= leave; axis++)
                 {
                     if (Math.Abs(direction[axis]) < 1e-9f)
                     {
-                        if (origin[axis] < low[axis] || origin[axis] > high[axis]) enter = float.MaxValue;
+                        if (Math.Abs(origin[axis]) > high[axis]) enter = float.MaxValue;
                         continue;
                     }
-                    float t1 = (low[axis] - origin[axis]) / direction[axis], t2 = (high[axis] - origin[axis]) / direction[axis];
+                    float t1 = (-high[axis] - origin[axis]) / direction[axis], t2 = (high[axis] - origin[axis]) / direction[axis];
                     enter = Math.Max(enter, Math.Min(t1, t2));
                     leave = Math.Min(leave, Math.Max(t1, t2));
                 }

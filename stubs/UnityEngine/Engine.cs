@@ -64,6 +64,7 @@ namespace UnityEngine
                     behaviour.m_started = true;
                     if (Call(behaviour, "Start") is IEnumerator routine) Start_Coroutine((MonoBehaviour)behaviour, routine);
                 }
+            behaviours = behaviours.Where(Runs).ToList();
             Call_All(behaviours, "FixedUpdate");
             Call_All(behaviours, "Update");
             foreach (Coroutine coroutine in m_coroutines.ToList())
@@ -83,6 +84,7 @@ namespace UnityEngine
             return behaviour && behaviour.enabled && behaviour.m_awoken && behaviour.gameObject.active && behaviour.gameObject.m_in_scene;
         }
 
+        // Only behaviours enabled when the frame began, and still enabled: one enabled during a frame runs from the next.
         static void Call_All(List<Behaviour> behaviours, string message)
         {
             foreach (Behaviour behaviour in behaviours)
