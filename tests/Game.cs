@@ -39,7 +39,7 @@ public sealed class Game : IDisposable
 
     public string Output { get { return m_output.ToString(); } }
 
-    public void Main() { Host.Wait(0.5f); }
+    public void Main() { Host.Wait(0.6f); }
 
     public void Wait(float seconds) { Host.Wait(seconds); }
 
@@ -49,7 +49,30 @@ public sealed class Game : IDisposable
         Host.Tap(pixel.x, pixel.y);
     }
 
-    public static GameObject Find(string name) { return Engine.scene_objects.First(game_object => game_object.name == name); }
+    public static GameObject Find(string name) { return Engine.scene_objects.FirstOrDefault(game_object => game_object.name == name); }
+
+    public static string Text(string name) { return Find(name).GetComponent<TextMesh>().text; }
+
+    public static Coin[] Coins(Func<int, bool> of_type)
+    {
+        return Engine.scene_objects.Select(game_object => game_object.GetComponent<Coin>()).Where(coin => coin && of_type(coin.m_coin_type)).ToArray();
+    }
+
+    public static GameObject[] Prizes_In_Play()
+    {
+        return State.collections_manager_script.a_obj_trinkets_in_play_area.Cast<object>().Cast<GameObject>().ToArray();
+    }
+
+    public static float Menu_X() { return State.menus_script.TRANS_MENUS.position.x; }
+
+    // One finger for one frame, for what a tap or a swipe can't show half-way.
+    public static void Touch(TouchPhase phase, GameObject over)
+    {
+        Vector3 pixel = Camera.main.WorldToScreenPoint(over.transform.position);
+        Input.touches = new[] { new Touch { phase = phase, position = new Vector2(pixel.x, pixel.y) } };
+        Engine.Run_Frame(1f / 30);
+        Input.touches = new Touch[0];
+    }
 
     public void Dispose()
     {
