@@ -218,6 +218,8 @@ public static class Scenes
         Obj("TimeScript", null, V(0, 0, 0)).AddComponent<TimeScript>();
         Obj("Progression", null, V(0, 0, 0)).AddComponent<Progression>();
         Obj("CrossPromoManager", null, V(0, 0, 0)).AddComponent<CrossPromo>();
+        var clips = new Dictionary<string, AudioClip>();
+        AudioClip[] Clips(string names) { return names.Split(' ').Select(name => clips.TryGetValue(name, out AudioClip clip) ? clip : clips[name] = new AudioClip { name = name }).ToArray(); }
         Sound sound = Obj("Sound", null, V(0, 0, 0), typeof(AudioSource)).AddComponent<Sound>();
         sound.A_COLLISION_SFX = Clips("new_coin_landing_a new_coin_landing_b new_coin_landing_c giant_coin_landing many_coins_clanging new_coin coin_side_drop");
         sound.A_CHARACTER_SFX = Clips("giant_coin_falling create_special_coin barriers coin_regenerating gutter_prize prize_recieved new_prize_appears");
@@ -333,8 +335,6 @@ public static class Scenes
     }
 
     static Texture Tex(string name) { return new Texture { name = name }; }
-
-    static AudioClip[] Clips(string names) { return names.Split(' ').Select(name => new AudioClip { name = name }).ToArray(); }
 
     static Vector3 V(float x, float y, float z) { return new Vector3(x, y, z); }
 
