@@ -86,11 +86,12 @@ public static class Host
             float x = State.menus_script.TRANS_MENUS.position.x;
             Console.WriteLine("panel: " + (x == 0 ? "game" : x == 5 ? "welcome" : x == -5 ? "collections" : x == 15 ? "quit" : "x " + x));
         }
+        Camera camera = Camera.main;
         foreach (GameObject game_object in Engine.scene_objects)
         {
             TextMesh text = game_object.GetComponent<TextMesh>();
             bool has_text = text && text.text != "", has_collider = game_object.collider && game_object.collider.enabled;
-            Vector3 pixel = Camera.main.WorldToScreenPoint(game_object.transform.position);
+            Vector3 pixel = camera.WorldToScreenPoint(game_object.transform.position);
             if (!game_object.active || !(has_text || has_collider) || pixel.x < 0 || pixel.x > Screen.width || pixel.y < 0 || pixel.y > Screen.height || pixel.z < 0) continue;
             Console.WriteLine(game_object.name + " at (" + (int)pixel.x + ", " + (int)pixel.y + ")" + (has_text ? ": \"" + text.text.Replace("\n", " ") + "\"" : ""));
         }

@@ -60,7 +60,7 @@ public sealed class Game : IDisposable
 
     public static GameObject[] Prizes_In_Play()
     {
-        return State.collections_manager_script.a_obj_trinkets_in_play_area.Cast<object>().Cast<GameObject>().ToArray();
+        return State.collections_manager_script.a_obj_trinkets_in_play_area.Cast<GameObject>().ToArray();
     }
 
     public static float Menu_X() { return State.menus_script.TRANS_MENUS.position.x; }

@@ -6,8 +6,6 @@ using Xunit;
 
 public class JobTests
 {
-    static (string, object)[] Returning_Player(int coins) { return new (string, object)[] { ("total_coins", coins) }; }
-
     [Fact]
     public void Start_shows_loading_and_opens_main_with_the_beginner_layout()
     {
@@ -62,7 +60,7 @@ public class JobTests
     [Fact]
     public void Coins_regenerate_every_30_seconds_below_the_limit()
     {
-        using var game = new Game(Returning_Player(40));
+        using var game = new Game(("total_coins", 40));
         game.Main();
         Assert.Matches("^[0-9]+$", Game.Text("regen_timer"));
         game.Wait(28.8f);
