@@ -97,12 +97,12 @@ public static class Host
         }
     }
 
-    static Touch Finger(TouchPhase phase, float x, float y)
+    public static Touch Finger(TouchPhase phase, float x, float y)
     {
         return new Touch { phase = phase, position = new Vector2(x, y) };
     }
 
-    static void Frame(params Touch[] touches)
+    public static void Frame(params Touch[] touches)
     {
         Input.touches = touches;
         Engine.Run_Frame(FRAME_SECONDS);

@@ -69,9 +69,7 @@ public sealed class Game : IDisposable
     public static void Touch(TouchPhase phase, GameObject over)
     {
         Vector3 pixel = Camera.main.WorldToScreenPoint(over.transform.position);
-        Input.touches = new[] { new Touch { phase = phase, position = new Vector2(pixel.x, pixel.y) } };
-        Engine.Run_Frame(1f / 30);
-        Input.touches = new Touch[0];
+        Host.Frame(Host.Finger(phase, pixel.x, pixel.y));
     }
 
     public void Dispose()

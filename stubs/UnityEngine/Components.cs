@@ -92,18 +92,17 @@ namespace UnityEngine
             }
         }
 
+        float half_width { get { return orthographicSize * Screen.width / Screen.height; } }
+
         public Ray ScreenPointToRay(Vector3 point)
         {
-            float half_width = orthographicSize * Screen.width / Screen.height;
-            Vector3 offset_x = transform.rotation * new Vector3(1, 0, 0) * ((point.x / Screen.width - 0.5f) * 2 * half_width);
-            Vector3 offset_y = transform.rotation * new Vector3(0, 1, 0) * ((point.y / Screen.height - 0.5f) * 2 * orthographicSize);
-            return new Ray(transform.position + offset_x + offset_y, transform.rotation * new Vector3(0, 0, 1));
+            var offset = new Vector3((point.x / Screen.width - 0.5f) * 2 * half_width, (point.y / Screen.height - 0.5f) * 2 * orthographicSize, 0);
+            return new Ray(transform.position + transform.rotation * offset, transform.rotation * new Vector3(0, 0, 1));
         }
 
         public Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 offset = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float half_width = orthographicSize * Screen.width / Screen.height;
             return new Vector3((offset.x / (2 * half_width) + 0.5f) * Screen.width, (offset.y / (2 * orthographicSize) + 0.5f) * Screen.height, offset.z);
         }
     }
