@@ -66,8 +66,8 @@ public static class Scenes
         GameObject plow = Box("plow", null, V(0, 0.2f, 1), V(2.6f, 0.4f, 0.3f));
         plow.AddComponent<Rigidbody>();
         plow.AddComponent<Plow>();
-        GameObject floor_button = Obj("floor_Button_DNR", null, V(0, 1.5f, 1.15f), typeof(Collider));
-        floor_button.transform.localScale = V(2.6f, 3, 1.1f);
+        GameObject floor_button = Obj("floor_Button_DNR", null, V(0, 1, 1.15f), typeof(Collider));
+        floor_button.transform.localScale = V(2.6f, 2, 1.1f);
         Transform hole_fillers = Obj("hole_fillers", machine.transform, V(0, 0, 1.2f)).transform;
         Box("tombstone_wall_left", hole_fillers, V(-0.9f, 0.25f, 0), V(0.7f, 0.5f, 0.1f));
         Box("tombstone_wall_right", hole_fillers, V(0.9f, 0.25f, 0), V(0.7f, 0.5f, 0.1f));

@@ -77,7 +77,7 @@ public class JobTests
         using var game = new Game();
         game.Main();
         int in_machine = State.spawner_script.Get_Total_Coins();
-        Host.Tap(400, 1000);
+        game.Tap(Game.Find("floor_Button_DNR"));
         Assert.Equal(49, State.player_coins);
         Assert.Equal(in_machine + 1, State.spawner_script.Get_Total_Coins());
         Assert.Null(Game.Find("tap_here"));
