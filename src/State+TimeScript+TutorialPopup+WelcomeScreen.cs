@@ -243,9 +243,9 @@ public class TimeScript : MonoBehaviour
 			{
 				int month_diff = checked(time_now.Month - logoff_month);
 				int day_diff = checked(time_now.Day - sTools.Get_Pref("logoff_day", 0));
-				if (month_diff >= 1)
+				if (month_diff != 0)
 				{
-					result = ((day_diff != 0) ? checked(MAX_HOUR_DIFF * 60) : 0);
+					result = checked(MAX_HOUR_DIFF * 60);
 				}
 				else if (day_diff >= 2)
 				{
@@ -561,6 +561,7 @@ public class WelcomeScreen : MonoBehaviour
 			}
 			if (InputTools.Phase_is_Began(touch))
 			{
+				m_down_button = null;
 				if (InputTools.Raycast_Hit_Something(touch))
 				{
 					m_down_button = InputTools.hit_object;
@@ -571,7 +572,6 @@ public class WelcomeScreen : MonoBehaviour
 			{
 				if (InputTools.Raycast_Hit_Something(touch))
 				{
-					Button_Down(InputTools.hit_object);
 					if (InputTools.hit_object == m_down_button)
 					{
 						Button_Up(InputTools.hit_object);
@@ -584,7 +584,6 @@ public class WelcomeScreen : MonoBehaviour
 			}
 			else if (InputTools.Raycast_Hit_Something(touch))
 			{
-				Button_Down(InputTools.hit_object);
 				if (InputTools.hit_object != m_down_button)
 				{
 					if (!m_original_button_cancelled)

@@ -93,7 +93,7 @@ public class RuleTests
 
     [Theory]
     [InlineData(12, 31, 23, 0, 1, 1, 0, 0, 24 * 60)]
-    [InlineData(3, 5, 10, 0, 4, 5, 12, 0, 0)]
+    [InlineData(3, 5, 10, 0, 4, 5, 12, 0, 24 * 60)]
     [InlineData(3, 5, 10, 0, 4, 6, 12, 0, 24 * 60)]
     [InlineData(3, 5, 10, 0, 3, 7, 9, 0, 24 * 60)]
     [InlineData(3, 5, 10, 0, 3, 6, 11, 0, 24 * 60)]

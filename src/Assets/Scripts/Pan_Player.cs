@@ -179,6 +179,8 @@ public class Pan_Player : MonoBehaviour {
 			text_size = m_coin_text_default_size * m_coin_text_3_digit_multiplier;
 			TEXT_TOTAL_COINS.transform.localScale = new Vector3(text_size, text_size, text_size);
 		}
+		else
+			TEXT_TOTAL_COINS.transform.localScale = new Vector3(m_coin_text_default_size, m_coin_text_default_size, m_coin_text_default_size);
 	}
 
 	public void Coin_Drop_Bonus (int coin_type) {

@@ -151,6 +151,7 @@ public class Menus : MonoBehaviour
             RaycastHit hit = new RaycastHit();
             if (InputTools.Phase_is_Began(touch))
             {
+                m_down_button = null;
                 if (InputTools.Raycast_Hit_Something(touch))
                 {
                     m_down_button = InputTools.hit_object;
