@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using UnityScript.Lang;
 
 [Serializable]
@@ -47,10 +46,10 @@ public class Collection : MonoBehaviour
 	{
 		int tier = Get_Tier();
 		
-		int new_tier = sTools.Get_Pref(RuntimeServices.op_Addition("collectable", m_collection_index).ToString() + "0", 0);
+		int new_tier = sTools.Get_Pref("collectable" + m_collection_index + "0", 0);
 		for (int i = 1; i < A_COLLECTABLE_OBJECTS.Length; i++)
 		{
-			int num_of_trinkets = sTools.Get_Pref(RuntimeServices.op_Addition("collectable", m_collection_index).ToString() + i, 0);
+			int num_of_trinkets = sTools.Get_Pref("collectable" + m_collection_index + i, 0);
 			if (num_of_trinkets < new_tier)
 				new_tier = num_of_trinkets;
 		}
@@ -87,8 +86,7 @@ public class Collection : MonoBehaviour
 
 	public void Sell_Trinket()
 	{
-		string pref_string = RuntimeServices.op_Addition(RuntimeServices.op_Addition("collectable", m_collection_index).ToString(), string.Empty);
-		pref_string = RuntimeServices.op_Addition(pref_string, m_object_on_display_index).ToString();
+		string pref_string = "collectable" + m_collection_index + m_object_on_display_index;
 		int num_of_trinkets = sTools.Get_Pref(pref_string, 0);
 
 		if (num_of_trinkets > 0)
@@ -96,7 +94,7 @@ public class Collection : MonoBehaviour
 			State.sound_script.play_menu_sfx("sell");
 			num_of_trinkets--;
 			PlayerPrefs.SetInt(pref_string, num_of_trinkets);
-			A_COLLECTABLES_TEXT[m_object_on_display_index].text = RuntimeServices.op_Addition("x", num_of_trinkets).ToString();
+			A_COLLECTABLES_TEXT[m_object_on_display_index].text = "x" + num_of_trinkets;
 			State.pan_player_script.StartCoroutine(State.pan_player_script.Add_Coin_To_Player(TRINKET_VALUE, true));
 		}
 		else
@@ -144,7 +142,7 @@ public class Collection : MonoBehaviour
 
 	public bool Selling_Will_Lock_Bonus()
 	{
-		if (!(sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition("collectable", m_collection_index), m_object_on_display_index), 0) == 1))
+		if (!(sTools.Get_Pref("collectable" + m_collection_index + m_object_on_display_index, 0) == 1))
 		{
 			return false;
 		}
@@ -152,7 +150,7 @@ public class Collection : MonoBehaviour
 		{
 			for (int counter = 0; counter < A_COLLECTABLE_OBJECTS.Length; counter++)
 			{
-				if (sTools.Get_Pref(RuntimeServices.op_Addition(RuntimeServices.op_Addition("collectable", m_collection_index), counter), 0) < 1)
+				if (sTools.Get_Pref("collectable" + m_collection_index + counter, 0) < 1)
 				{
 					return false;
 				}
@@ -240,49 +238,49 @@ public class Collection : MonoBehaviour
 		{
 			m_bonus_pref_string = "bears_cbonus";
 			m_bonus_message = "Coins regenerate faster.\nHigher tiers give even faster\nregeneration.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Ghost for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Ghost for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Witch's Possesions")
 		{
 			m_bonus_pref_string = "whistles_cbonus";
 			m_bonus_message = "You get the Prizes that fall off\nthe sides.  Higher tiers give a\nchance to save Special Coins too!";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Witch's Item for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Witch's Item for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Jack-o-lanterns")
 		{
 			m_bonus_pref_string = "dice_cbonus";
 			m_bonus_message = "Tombstone Walls stay up longer.\nHigher tiers make Tombstone Walls\nstay up even longer.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Jack-o-lantern for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Jack-o-lantern for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Monsters")
 		{
 			m_bonus_pref_string = "gems_cbonus";
 			m_bonus_message = "Get extra Coins whenever\na Special Coin drops.  Higher tiers\ngive even more Coins.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Monster for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Monster for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Eyeballs")
 		{
 			m_bonus_pref_string = "hearts_cbonus";
 			m_bonus_message = "Special Coins and Prizes appear\nmore often.  Higher tiers make\nthem appear even more often.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Eyeball for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Eyeball for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Candy")
 		{
 			m_bonus_pref_string = "yoyos_cbonus";
 			m_bonus_message = "Increase Coin regeneration\nlimit.  Higher tiers increase the\nlimit even more.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Candy for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Candy for " + TRINKET_VALUE + " Coins.";
 		}	
 		else if(COLLECTION_TYPE == "Vampire Teeth")
 		{
 			m_bonus_pref_string = "teeth_cbonus";
 			m_bonus_message = "Special Coins and Prizes\ngive more XP.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Vampire Teeth for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Vampire Teeth for " + TRINKET_VALUE + " Coins.";
 		}
 		else if(COLLECTION_TYPE == "Zombies in Costumes")
 		{
 			m_bonus_pref_string = "zombies_cbonus";
 			m_bonus_message = "Increase Coin Shower Coins.\nHigher tiers will increase the\nCoins even more.";
-			m_sell_message = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Sell 1 Zombie for ", TRINKET_VALUE).ToString(), " Coins.");
+			m_sell_message = "Sell 1 Zombie for " + TRINKET_VALUE + " Coins.";
 		}
 	}
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -468,7 +466,7 @@ public class WelcomeScreen : MonoBehaviour
 		}
 		else
 		{
-			TEXT_COINS_GAINED.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("While you were offline\nyou gained ", coins_gained), " Coins.");
+			TEXT_COINS_GAINED.text = "While you were offline\nyou gained " + coins_gained + " Coins.";
 		}
 	}
 
@@ -529,9 +527,9 @@ public class WelcomeScreen : MonoBehaviour
 
 	public virtual void Income_Rules_Message()
 	{
-		TEXT_OFFLINE_RATE.text = RuntimeServices.op_Addition(State.bonus_offline_minutes_per_coin[State.coin_regen_bonus_index], " Minutes");
-		TEXT_ONLINE_RATE.text = RuntimeServices.op_Addition(State.bonus_online_seconds_per_coin[State.coin_regen_bonus_index], " Seconds");
-		TEXT_COIN_INCOME_RULES_2.text = RuntimeServices.op_Addition(RuntimeServices.op_Addition("Regeneration Limit = ", State.Get_Coin_Regen_Limit()), " Coins");
+		TEXT_OFFLINE_RATE.text = State.bonus_offline_minutes_per_coin[State.coin_regen_bonus_index] + " Minutes";
+		TEXT_ONLINE_RATE.text = State.bonus_online_seconds_per_coin[State.coin_regen_bonus_index] + " Seconds";
+		TEXT_COIN_INCOME_RULES_2.text = "Regeneration Limit = " + State.Get_Coin_Regen_Limit() + " Coins";
 	}
 
 	public virtual void Set_Colors_And_RenderQueue()

@@ -1,17 +1,7 @@
-// Replacement for the UnityScript runtime (Boo.Lang.Runtime and UnityScript.Lang), which the
-// compiled UnityScript files call: joining strings and the growable Array.
+// Replacement for the UnityScript runtime (UnityScript.Lang), which the compiled UnityScript
+// files call: the growable Array.
 using System.Collections;
 using System.Collections.Generic;
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices
-    {
-        public static string op_Addition(string left, string right) { return left + right; }
-        public static string op_Addition(string left, object right) { return left + right; }
-        public static string op_Addition(object left, string right) { return left + right; }
-    }
-}
 
 namespace UnityScript.Lang
 {
