@@ -6,10 +6,6 @@ public class AndroidResize : UnityEngine.MonoBehaviour
 	[UnityEngine.SerializeField] AndroidAspectRatio m_aspect_ratio;
 	[UnityEngine.SerializeField] AndroidResizeItem[] m_resize_item_list;
 
-	public AndroidResize()
-	{
-	}
-
 	public virtual AndroidResizeItem[] gett_resize_item_list()
 	{
 		return m_resize_item_list;
@@ -18,9 +14,5 @@ public class AndroidResize : UnityEngine.MonoBehaviour
 	public virtual int gett_aspect_ratio()
 	{
 		return (int) m_aspect_ratio;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

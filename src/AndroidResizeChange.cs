@@ -8,10 +8,6 @@ public class AndroidResizeChange : UnityEngine.MonoBehaviour
     [SerializeField] Vector3 m_change_values;
     [SerializeField] float m_start_later_seconds;
 
-    public AndroidResizeChange()
-    {
-    }
-
     public virtual ChangeType gett_change_type()
     {
         return m_change_type;
@@ -25,9 +21,5 @@ public class AndroidResizeChange : UnityEngine.MonoBehaviour
     public virtual float gett_start_later()
     {
         return m_start_later_seconds;
-    }
-
-    public virtual void Main()
-    {
     }
 }

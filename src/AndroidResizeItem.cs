@@ -7,10 +7,6 @@ public class AndroidResizeItem : UnityEngine.MonoBehaviour
     [SerializeField] GameObject m_game_object;
     [SerializeField] AndroidResizeChange[] m_change_list;
 
-    public AndroidResizeItem()
-    {
-    }
-
     public virtual GameObject gett_game_object()
     {
         return m_game_object;
@@ -30,10 +26,6 @@ public class AndroidResizeItem : UnityEngine.MonoBehaviour
     }
 
     public virtual void level_up_transition_points()
-    {
-    }
-
-    public virtual void Main()
     {
     }
 }

@@ -7,12 +7,7 @@ public class AndroidResizeManager : UnityEngine.MonoBehaviour
 {
     [SerializeField] AndroidResize[] m_resize_list;
     [SerializeField] AndroidResize[] m_resize_list_bought_ads;
-    AndroidAspectRatio m_ratio;
-
-    public AndroidResizeManager()
-    {
-        m_ratio = AndroidAspectRatio.NexusOne_480x800;
-    }
+    AndroidAspectRatio m_ratio = AndroidAspectRatio.NexusOne_480x800;
 
     public virtual void Awake()
     {
@@ -25,7 +20,7 @@ public class AndroidResizeManager : UnityEngine.MonoBehaviour
         else if (UnityEngine.Mathf.Approximately(aspect, (.56222546f))) m_ratio = AndroidAspectRatio.ODroid_768x1366;
         else if (UnityEngine.Mathf.Approximately(aspect, (3.0f/5.0f)) || UnityEngine.Mathf.Approximately(aspect, (.5859375f))) m_ratio = AndroidAspectRatio.TegraTablet_600x1024;
         else if (UnityEngine.Mathf.Approximately(aspect, (5.0f/8.0f))) m_ratio = AndroidAspectRatio.Xoom_800x1280;
-        else UnityEngine.Debug.Log((object) (((("No matching aspect ratio found, Resolution: " + width) + "x") + height) + ", Aspect Ratio: " + aspect + ", Defaulting to 400x800"));
+        else UnityEngine.Debug.Log("No matching aspect ratio found, Resolution: " + width + "x" + height + ", Aspect Ratio: " + aspect + ", Defaulting to 400x800");
         execute_resize(m_resize_list);
     }
 
@@ -36,84 +31,65 @@ public class AndroidResizeManager : UnityEngine.MonoBehaviour
 
     void execute_resize(AndroidResize[] a_resize)
     {
-        AndroidResize resize;
-        AndroidResizeItem item;
-        AndroidResizeChange change;
         if (a_resize == null)
         {
             UnityEngine.Debug.LogWarning(GetGameObjectPath(gameObject) + " >>> m_resize_list is null");
         }
         else
         {
+            foreach (AndroidResize resize in a_resize)
             {
-                AndroidResize[] tempArray = a_resize;
-                int tempArray2 = tempArray.Length;
-                for (int resize0 = 0; resize0 < tempArray2; resize0++)
+                if (resize != null)
                 {
-                    resize = tempArray[resize0];
-                    if (resize != null)
+                    if((int) m_ratio == resize.gett_aspect_ratio())
                     {
-                        if((int) m_ratio == resize.gett_aspect_ratio())
+                        if(resize.gett_resize_item_list() != null)
                         {
-                            if(resize.gett_resize_item_list() != null)
+                            foreach (AndroidResizeItem item in resize.gett_resize_item_list())
                             {
+                                if (item != null)
                                 {
-                                    AndroidResizeItem[] tempArray3 = resize.gett_resize_item_list();
-                                    int tempArray4 = tempArray3.Length;
-
-                                    for (int item0 = 0; item0 < tempArray4; item0++)
+                                    if (item.gett_change_list() != null)
                                     {
-                                        item = tempArray3[item0];
-                                        if (item != null)
+                                        if (item.gett_game_object() != null)
                                         {
-                                            if (item.gett_change_list() != null)
+                                            foreach (AndroidResizeChange change in item.gett_change_list())
                                             {
-                                                if (item.gett_game_object() != null)
+                                                if (change != null)
                                                 {
-                                                    {
-                                                        AndroidResizeChange[] tempArray5 = item.gett_change_list();
-                                                        int tempArray6 = tempArray5.Length;
-                                                        for (int change0 = 0; change0 < tempArray6; change0++)
-                                                        {
-                                                            change = tempArray5[change0];
-                                                            if (change != null)
-                                                            {
-                                                                StartCoroutine(this.change_coroutine(item.gett_game_object().transform, change));
-                                                            }
-                                                            else
-                                                            {
-                                                                UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> change is null");
-                                                            }
-                                                        }
-                                                    }
+                                                    StartCoroutine(this.change_coroutine(item.gett_game_object().transform, change));
                                                 }
                                                 else
                                                 {
-                                                    UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> m_game_object is null");
+                                                    UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> change is null");
                                                 }
-                                            }
-                                            else
-                                            {
-                                                UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> m_change_list is null");
                                             }
                                         }
                                         else
                                         {
-                                            UnityEngine.Debug.LogWarning(GetGameObjectPath(resize.gameObject) + " >>> item is null");
+                                            UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> m_game_object is null");
                                         }
                                     }
+                                    else
+                                    {
+                                        UnityEngine.Debug.LogWarning(GetGameObjectPath(item.gameObject) + " >>> m_change_list is null");
+                                    }
+                                }
+                                else
+                                {
+                                    UnityEngine.Debug.LogWarning(GetGameObjectPath(resize.gameObject) + " >>> item is null");
                                 }
                             }
-                            else
-                            {
-                                UnityEngine.Debug.LogWarning(GetGameObjectPath(resize.gameObject) + " >>> m_resize_item_list is null");
-                            }
+                        }
+                        else
+                        {
+                            UnityEngine.Debug.LogWarning(GetGameObjectPath(resize.gameObject) + " >>> m_resize_item_list is null");
                         }
                     }
-                    else
-                    {
-                        UnityEngine.Debug.LogWarning(GetGameObjectPath(gameObject) + " >>> resize is null");
-                    }
+                }
+                else
+                {
+                    UnityEngine.Debug.LogWarning(GetGameObjectPath(gameObject) + " >>> resize is null");
                 }
             }
         }
@@ -121,16 +97,13 @@ public class AndroidResizeManager : UnityEngine.MonoBehaviour
 
     IEnumerator change_coroutine(UnityEngine.Transform target_transform, AndroidResizeChange change)
     {
-        float delay;
-        ChangeType type;
-        UnityEngine.Vector3 new_value;
-        delay = change.gett_start_later();
+        float delay = change.gett_start_later();
         if (delay > 0)
         {
             yield return new UnityEngine.WaitForSeconds(delay);
         }
-        type =  change.gett_change_type();
-        new_value =  change.gett_change_values();
+        ChangeType type = change.gett_change_type();
+        UnityEngine.Vector3 new_value = change.gett_change_values();
         switch (type)
         {
             case ChangeType.LocalPosition:
@@ -153,17 +126,12 @@ public class AndroidResizeManager : UnityEngine.MonoBehaviour
 
     public static string GetGameObjectPath(UnityEngine.GameObject obj)
     {
-        string path;
-        path = "/" + obj.name;
+        string path = "/" + obj.name;
         while (obj.transform.parent != null)
         {
             obj = obj.transform.parent.gameObject;
             path = "/" + obj.name + path;
         }
         return path;
-    }
-
-    public virtual void Main()
-    {
     }
 }

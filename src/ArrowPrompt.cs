@@ -9,10 +9,6 @@ public class ArrowPrompt : UnityEngine.MonoBehaviour
 	public GameObject OBJ_ARROW;
 	public TextMesh TEXT_MESSAGE;
 
-	public ArrowPrompt()
-	{
-	}
-
 	public virtual void Awake()
 	{
 		this.TEXT_MESSAGE.gameObject.renderer.material.color = UnityEngine.Color.black;
@@ -52,9 +48,5 @@ public class ArrowPrompt : UnityEngine.MonoBehaviour
 		{
 			gameObject.SetActiveRecursively(false);
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

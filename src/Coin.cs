@@ -10,10 +10,6 @@ public class Coin : UnityEngine.MonoBehaviour
     public ParticleEmitter EMITTER_FX;
     public Collider COLLIDER;
 
-	public Coin()
-	{
-	}
-
 	public virtual void Set_Coin_Type(int type_number)
 	{
 		m_coin_type = type_number;
@@ -63,7 +59,7 @@ public class Coin : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		rigidbody.useConeFriction = false;
-		if (m_coin_type != 5)
+		if (m_coin_type != State.Giant_Coin_Index)
 		{
 			this.enabled = false;
 		}
@@ -71,7 +67,7 @@ public class Coin : UnityEngine.MonoBehaviour
 
 	public virtual bool Is_Silver_Coin()
 	{
-		return m_coin_type == 4;
+		return m_coin_type == State.Silver_Coin_Index;
 	}
 
 	public virtual bool Is_Red_Coin()
@@ -81,7 +77,7 @@ public class Coin : UnityEngine.MonoBehaviour
 
 	public virtual bool Is_Giant_Coin()
 	{
-		return m_coin_type == 5;
+		return m_coin_type == State.Giant_Coin_Index;
 	}
 
 	public virtual IEnumerator Giant_Coin_Landing()
@@ -95,9 +91,5 @@ public class Coin : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(.5f);
 
 		State.sound_script.play_collision_sfx("many_coins_clanging");
-	}
-
-	public virtual void Main()
-	{
 	}
 }

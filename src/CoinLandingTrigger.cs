@@ -4,15 +4,11 @@ using UnityEngine;
 [Serializable]
 public class CoinLandingTrigger : UnityEngine.MonoBehaviour
 {
-	public CoinLandingTrigger()
-	{
-	}
-
 	public virtual void OnTriggerEnter(Collider OtherCollider)
 	{
 		int sound_to_play;
 		Coin coin_script = (Coin) OtherCollider.gameObject.GetComponent("Coin");
-		if ((bool) coin_script && coin_script.touched_down == 0)
+		if (coin_script && coin_script.touched_down == 0)
 		{
 			if ((coin_script.m_coin_type == 0) || coin_script.Is_Giant_Coin())
 			{
@@ -39,9 +35,5 @@ public class CoinLandingTrigger : UnityEngine.MonoBehaviour
 				coin_script.touched_down = 1;
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

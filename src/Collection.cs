@@ -18,12 +18,7 @@ public class Collection : MonoBehaviour
 	public float BEST_VISIBILITY_POS_Y;
 	public GameObject OBJ_LOCK;
 	private string m_bonus_pref_string;
-	private int MAX_TIER;
-
-	public Collection()
-	{
-		MAX_TIER = 6;
-	}
+	private int MAX_TIER = 6;
 
 	public void Start()
 	{
@@ -282,9 +277,5 @@ public class Collection : MonoBehaviour
 			m_bonus_message = "Increase Coin Shower Coins.\nHigher tiers will increase the\nCoins even more.";
 			m_sell_message = "Sell 1 Zombie for " + TRINKET_VALUE + " Coins.";
 		}
-	}
-
-	public void Main()
-	{
 	}
 }

@@ -11,11 +11,6 @@ public class Pan_Carnie : MonoBehaviour
     private int m_gutter_count;
     private float m_gutter_message_duration = 3f;
 
-    public Pan_Carnie()
-    {
-        m_gutter_message_duration = 3f;
-    }
-
     public virtual void OnTriggerEnter(Collider other_collider)
     {
         GameObject obj = other_collider.gameObject;
@@ -24,7 +19,7 @@ public class Pan_Carnie : MonoBehaviour
         {
             if ((coin.m_coin_type != 0) && (State.save_from_sides_bonus_index > 1))
             {
-                float value = UnityEngine.Random.Range((float) 0f, (float) 1f);
+                float value = UnityEngine.Random.Range(0f, 1f);
                 if (value <= State.bonus_save_coins_from_side_chance[State.save_from_sides_bonus_index])
                 {
                     State.pan_player_script.OnTriggerEnter(other_collider);
@@ -54,17 +49,16 @@ public class Pan_Carnie : MonoBehaviour
 
     public virtual IEnumerator Gutter_Coin()
     {
-        bool active = true;
         State.sound_script.play_character_sfx("gutter_prize");
         m_gutter_count++;
-        if (OBJ_GUTTER_PRIZE_MESSAGE.active == active)
+        if (OBJ_GUTTER_PRIZE_MESSAGE.active)
         {
             OBJ_GUTTER_PRIZE_MESSAGE.active = false;
         }
-        OBJ_GUTTER_COIN_MESSAGE.active = active;
+        OBJ_GUTTER_COIN_MESSAGE.active = true;
         yield return new WaitForSeconds(m_gutter_message_duration);
         m_gutter_count--;
-        if ((m_gutter_count <= 0) && (OBJ_GUTTER_COIN_MESSAGE.active == active))
+        if (m_gutter_count <= 0 && OBJ_GUTTER_COIN_MESSAGE.active)
         {
             OBJ_GUTTER_COIN_MESSAGE.active = false;
         }
@@ -72,23 +66,18 @@ public class Pan_Carnie : MonoBehaviour
 
     public virtual IEnumerator Gutter_Prize()
     {
-        bool active = true;
         State.sound_script.play_character_sfx("gutter_prize");
         m_gutter_count++;
-        if (OBJ_GUTTER_COIN_MESSAGE.active == active)
+        if (OBJ_GUTTER_COIN_MESSAGE.active)
         {
             OBJ_GUTTER_COIN_MESSAGE.active = false;
         }
-        OBJ_GUTTER_PRIZE_MESSAGE.active = active;
+        OBJ_GUTTER_PRIZE_MESSAGE.active = true;
         yield return new WaitForSeconds(m_gutter_message_duration);
         m_gutter_count--;
-        if ((m_gutter_count <= 0) && (OBJ_GUTTER_PRIZE_MESSAGE.active == active))
+        if (m_gutter_count <= 0 && OBJ_GUTTER_PRIZE_MESSAGE.active)
         {
             OBJ_GUTTER_PRIZE_MESSAGE.active = false;
         }
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -104,7 +104,7 @@ public class State : MonoBehaviour
 
 	public static int Get_Coin_Regen_Limit()
 	{
-		return checked(bonus_coin_regen_limit[regen_limit_bonus_index] + Progression.extra_limit_increase);
+		return bonus_coin_regen_limit[regen_limit_bonus_index] + Progression.extra_limit_increase;
 	}
 
 	public static void Set_Coin_Regeneration_Index()
@@ -160,35 +160,31 @@ public class State : MonoBehaviour
 		initial_bonuses_unlocked = 0;
 		if (coin_regen_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 		if (coin_walls_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 		if (special_coin_value_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 		if (drop_frequency_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 		if (save_from_sides_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 		if (regen_limit_bonus_index > 0)
 		{
-			initial_bonuses_unlocked = checked(initial_bonuses_unlocked + 1);
+			initial_bonuses_unlocked++;
 		}
 	}
 
 	public static void Reset_Static_Vars()
-	{
-	}
-
-	public virtual void Main()
 	{
 	}
 }
@@ -196,12 +192,7 @@ public class State : MonoBehaviour
 [Serializable]
 public class TimeScript : MonoBehaviour
 {
-	private int MAX_HOUR_DIFF;
-
-	public TimeScript()
-	{
-		MAX_HOUR_DIFF = 24;
-	}
+	private int MAX_HOUR_DIFF = 24;
 
 	public virtual void Awake()
 	{
@@ -235,51 +226,47 @@ public class TimeScript : MonoBehaviour
 			int logoff_month = sTools.Get_Pref("logoff_month", 0);
 			if (time_now.Month == 1 && logoff_month == 12)
 			{
-				result = checked(MAX_HOUR_DIFF * 60);
+				result = MAX_HOUR_DIFF * 60;
 			}
 			else
 			{
-				int month_diff = checked(time_now.Month - logoff_month);
-				int day_diff = checked(time_now.Day - sTools.Get_Pref("logoff_day", 0));
+				int month_diff = time_now.Month - logoff_month;
+				int day_diff = time_now.Day - sTools.Get_Pref("logoff_day", 0);
 				if (month_diff != 0)
 				{
-					result = checked(MAX_HOUR_DIFF * 60);
+					result = MAX_HOUR_DIFF * 60;
 				}
 				else if (day_diff >= 2)
 				{
-					result = checked(MAX_HOUR_DIFF * 60);
+					result = MAX_HOUR_DIFF * 60;
 				}
 				else
 				{
-					int hour_diff = checked(time_now.Hour - sTools.Get_Pref("logoff_hour", 0));
+					int hour_diff = time_now.Hour - sTools.Get_Pref("logoff_hour", 0);
 					if (day_diff == 1)
 					{
-						hour_diff = checked(hour_diff + 24);
+						hour_diff += 24;
 					}
 					if (hour_diff > MAX_HOUR_DIFF)
 					{
-						result = checked(MAX_HOUR_DIFF * 60);
+						result = MAX_HOUR_DIFF * 60;
 					}
 					else
 					{
-						int minute_diff = checked(time_now.Minute - sTools.Get_Pref("logoff_minute", 0));
-						result = checked(minute_diff + hour_diff * 60);
+						int minute_diff = time_now.Minute - sTools.Get_Pref("logoff_minute", 0);
+						result = minute_diff + hour_diff * 60;
 					}
 				}
 			}
 		}
 		return result;
 	}
-
-	public virtual void Main()
-	{
-	}
 }
 
 [Serializable]
 public class TutorialPopup : MonoBehaviour
 {
-	public int numSecondsDelay;
+	public int numSecondsDelay = 2;
 
 	public ArrowPrompt S_PROMPT_TRY_TAPPING;
 
@@ -295,28 +282,19 @@ public class TutorialPopup : MonoBehaviour
 
 	private bool m_got_triple_popup;
 
-	public TutorialPopup()
-	{
-		numSecondsDelay = 2;
-	}
-
-	static TutorialPopup()
-	{
-	}
-
 	public virtual void Start()
 	{
 		m_got_triple_popup = sTools.Get_Pref("got_triple-coin_once", 0) == 1;
 	}
 
-	public virtual void Check_Tutorial(int c, int n)
+	public virtual void Check_Tutorial(int bonus_count, int dropped_coins_count)
 	{
-		switch (c)
+		switch (bonus_count)
 		{
 		case 3:
 			if (!m_got_triple_popup)
 			{
-				numTripleCoins = checked(numTripleCoins + 1);
+				numTripleCoins++;
 				if (numTripleCoins >= 3)
 				{
 					StartCoroutine_Auto(Display_TripleCoin_Tip());
@@ -365,11 +343,11 @@ public class TutorialPopup : MonoBehaviour
 			}
 			if (InputTools.Phase_is_Ended(touch))
 			{
-				float time_scale = (float)Time.timeScale;
-				float paused_seconds = (float)Time.realtimeSinceStartup - pauseStart;
+				float time_scale = Time.timeScale;
+				float paused_seconds = Time.realtimeSinceStartup - pauseStart;
 				if (time_scale == 0f)
 				{
-					if (!(paused_seconds < (float)numSecondsDelay))
+					if (!(paused_seconds < numSecondsDelay))
 					{
 						Time.timeScale = State.unpaused_game_speed;
 						S_PROMPT_TRY_TAPPING.gameObject.SetActiveRecursively(false);
@@ -380,10 +358,6 @@ public class TutorialPopup : MonoBehaviour
 				}
 			}
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }
 
@@ -418,14 +392,9 @@ public class WelcomeScreen : MonoBehaviour
 
 	private Color m_original_button_color;
 
-	private Color DOWN_COLOR;
+	private Color DOWN_COLOR = Color.white;
 
 	private bool m_why_prompt_is_up;
-
-	public WelcomeScreen()
-	{
-		DOWN_COLOR = Color.white;
-	}
 
 	public virtual void Awake()
 	{
@@ -437,12 +406,9 @@ public class WelcomeScreen : MonoBehaviour
 		enabled = true;
 		Income_Rules_Message();
 		Display_Coins_Gained_Message(coins_gained, already_at_regen_lmit);
-		int menu_x = 5;
 		Vector3 position = State.menus_script.TRANS_MENUS.position;
-		float new_x;
-		position.x = (new_x = menu_x);
-		Vector3 new_position;
-		State.menus_script.TRANS_MENUS.position = (new_position = position);
+		position.x = 5;
+		State.menus_script.TRANS_MENUS.position = position;
 	}
 
 	public virtual IEnumerator Why_Not_Prompt()
@@ -479,21 +445,15 @@ public class WelcomeScreen : MonoBehaviour
 		enabled = true;
 		if (!State.is_new_player)
 		{
-			int menu_x = 5;
 			Vector3 position = State.menus_script.TRANS_MENUS.position;
-			float new_x;
-			position.x = (new_x = menu_x);
-			Vector3 new_position;
-			State.menus_script.TRANS_MENUS.position = (new_position = position);
+			position.x = 5;
+			State.menus_script.TRANS_MENUS.position = position;
 		}
 		else
 		{
-			int menu_x2 = 0;
-			Vector3 position2 = State.menus_script.TRANS_MENUS.position;
-			float new_x2;
-			position2.x = (new_x2 = menu_x2);
-			Vector3 new_position2;
-			State.menus_script.TRANS_MENUS.position = (new_position2 = position2);
+			Vector3 position = State.menus_script.TRANS_MENUS.position;
+			position.x = 0;
+			State.menus_script.TRANS_MENUS.position = position;
 		}
 		if (State.full_version != 0)
 		{
@@ -504,13 +464,13 @@ public class WelcomeScreen : MonoBehaviour
 	{
 		float minutes_passed = State.time_script.Get_Minutes_Passed();
 		int regen_limit = State.Get_Coin_Regen_Limit();
-		int coins_gained = checked((int)(minutes_passed / (float)State.bonus_offline_minutes_per_coin[State.coin_regen_bonus_index]));
+		int coins_gained = (int)(minutes_passed / State.bonus_offline_minutes_per_coin[State.coin_regen_bonus_index]);
 		bool already_at_regen_lmit = State.player_coins >= regen_limit;
 		if (coins_gained > 0 && State.player_coins < regen_limit)
 		{
-			if (checked(State.player_coins + coins_gained) > regen_limit)
+			if (State.player_coins + coins_gained > regen_limit)
 			{
-				coins_gained = checked(regen_limit - State.player_coins);
+				coins_gained = regen_limit - State.player_coins;
 				State.pan_player_script.StartCoroutine_Auto(State.pan_player_script.Add_Coin_To_Player(coins_gained, true));
 			}
 			else
@@ -534,12 +494,9 @@ public class WelcomeScreen : MonoBehaviour
 
 	public virtual void Set_Colors_And_RenderQueue()
 	{
-		float alpha = 0.8f;
-		Color color = ((Component)this).renderer.material.color;
-		float new_alpha;
-		color.a = (new_alpha = alpha);
-		Color new_color;
-		((Component)this).renderer.material.color = (new_color = color);
+		Color color = renderer.material.color;
+		color.a = 0.8f;
+		renderer.material.color = color;
 		RENDERER_T_CONTINUE.material.color = Color.black;
 		RENDERER_T_CONTINUE.material.renderQueue = 10000;
 		RENDERER_T_GET_FULL_VERSION.material.color = Color.black;
@@ -616,12 +573,9 @@ public class WelcomeScreen : MonoBehaviour
 		Button_Cancel(touched_object);
 		if (touched_object == OBJ_B_CONTINUE)
 		{
-			int menu_x = 0;
 			Vector3 position = State.menus_script.TRANS_MENUS.position;
-			float new_x;
-			position.x = (new_x = menu_x);
-			Vector3 new_position;
-			State.menus_script.TRANS_MENUS.position = (new_position = position);
+			position.x = 0;
+			State.menus_script.TRANS_MENUS.position = position;
 		}
 		else if (touched_object == OBJ_B_GET_FULL_VERSION)
 		{
@@ -644,9 +598,5 @@ public class WelcomeScreen : MonoBehaviour
 		{
 			RENDERER_T_WHY.material.color = Color.black;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 }

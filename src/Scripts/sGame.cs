@@ -298,7 +298,7 @@ public class sGame : MonoBehaviour {
 
 	public virtual void Coins_Dropped_Limiting ()
 	{			
-		m_dropped_coins_count = 4;
+		m_dropped_coins_count = MAX_COINS_DROPPED;
 		
 		for (int i = 0; i < a_coin_dropped_times.Length; ++i)
 		{

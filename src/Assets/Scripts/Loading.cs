@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine;
 
 public class Loading : MonoBehaviour {
 
@@ -67,10 +66,5 @@ public class Loading : MonoBehaviour {
         PlayerPrefs.SetInt("s_sp_coin_type2", 1);
         PlayerPrefs.SetFloat("s_sp_coin_x2", 0.4126971f);
         PlayerPrefs.SetFloat("s_sp_coin_z2", -0.4546311f);
-    }
-
-    public void Main()
-    {
-
     }
 }

@@ -96,7 +96,7 @@ public class Pan_Player : MonoBehaviour {
 			else {
 				Special_Coin_Effect(coin.m_coin_type);
 				
-				if (coin.m_coin_type == 4)
+				if (coin.m_coin_type == State.Silver_Coin_Index)
 					State.progression_script.Add_XP(Progression.silver_coin_xp);
 				else
 					State.progression_script.Add_XP(Progression.special_non_silver_coin_xp);
@@ -332,13 +332,13 @@ public class Pan_Player : MonoBehaviour {
 			State.game_script.StartCoroutine(State.game_script.Fill_Holes_Start());
 			Display_Special_Message(TRANS_TEAL_COIN_MESSAGE);
 		}
-		else if (coin_type == 4) {
+		else if (coin_type == State.Silver_Coin_Index) {
 			bonus_coins += State.bonus_silver_coin_value_increase[State.special_coin_value_bonus_index];
 			bonus_coins += 1;
 			State.sound_script.play_menu_sfx("sell");
 			Display_Special_Message(TRANS_SILVER_COIN_MESSAGE);
 		}
-		else if (coin_type == 5) {
+		else if (coin_type == State.Giant_Coin_Index) {
 			bonus_coins += State.bonus_giant_coin_value_increase[State.special_coin_value_bonus_index];
 			bonus_coins += 4;
 			State.sound_script.play_menu_sfx("sell");

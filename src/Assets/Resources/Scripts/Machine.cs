@@ -3,9 +3,4 @@ using UnityEngine;
 public class Machine : MonoBehaviour
 {
     public Transform TRANS_COIN_SPAWN;
-
-    public void Main()
-    {
-
-    }
 }

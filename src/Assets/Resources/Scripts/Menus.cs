@@ -147,8 +147,6 @@ public class Menus : MonoBehaviour
             Touch touch = new Touch();
             if (!InputTools.is_using_mouse)
                 touch = Input.GetTouch(0);
-            Ray ray = Camera.main.ScreenPointToRay(InputTools.Get_Position(touch));
-            RaycastHit hit = new RaycastHit();
             if (InputTools.Phase_is_Began(touch))
             {
                 m_down_button = null;
@@ -281,10 +279,5 @@ public class Menus : MonoBehaviour
             if (State.IAP_script.Can_Press_Purchase_Button())
                 touched_object.renderer.material.color = Color.white;
         }
-    }
-
-    public void Main()
-    {
-
     }
 }

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 
 [System.Serializable]
-public partial class Spawner : MonoBehaviour {
+public class Spawner : MonoBehaviour {
 	
 	public Machine S_MACHINE; //Assign in Inspector
 	
@@ -89,7 +89,7 @@ public partial class Spawner : MonoBehaviour {
 		Add_New_Special_Coin( giant_coin );  //always special
 		
 		Coin coin_script = (Coin)giant_coin.GetComponent( typeof( Coin ) );
-		coin_script.Set_Coin_Type( 5 ); //always special coin after
+		coin_script.Set_Coin_Type( State.Giant_Coin_Index ); //always special coin after
 		coin_script.enabled = true;
 		
 		Vector3 giant_scale = giant_coin.transform.localScale;
@@ -362,7 +362,7 @@ public partial class Spawner : MonoBehaviour {
 			
 			// random from possible coins
 			coin_texture_index = UnityEngine.Random.Range( 1, possible_coin_types );
-			while ( coin_texture_index == 5 ) coin_texture_index = UnityEngine.Random.Range( 1, possible_coin_types );
+			while ( coin_texture_index == State.Giant_Coin_Index ) coin_texture_index = UnityEngine.Random.Range( 1, possible_coin_types );
 			
 			//Control xp index
 			if ( coin_texture_index == m_xp_coin_15_index )
@@ -426,7 +426,7 @@ public partial class Spawner : MonoBehaviour {
 	
 	public virtual GameObject Get_Random_Gold_Coin_Index()
 	{
-		return (GameObject)m_gold_coins_in_game[ UnityEngine.Random.Range( 0, m_gold_coins_in_game.Count ) ];
+		return m_gold_coins_in_game[ UnityEngine.Random.Range( 0, m_gold_coins_in_game.Count ) ];
 	}
 	
 	public virtual void Spawn_Coins()

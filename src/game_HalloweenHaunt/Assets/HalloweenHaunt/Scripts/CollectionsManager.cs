@@ -254,7 +254,6 @@ public class CollectionsManager : MonoBehaviour {
             {
                       if(trinket==a_obj_trinkets_in_play_area[i])
                       {
-                          Vector2 trinket_values = (Vector2)a_indices_trinkets_in_play_area[i];
                           a_obj_trinkets_in_play_area.RemoveAt(i);
                           a_indices_trinkets_in_play_area.RemoveAt(i);
                           Destroy(trinket);
@@ -316,7 +315,7 @@ public class CollectionsManager : MonoBehaviour {
                              m_collection_script_of_object_being_displayed.Unclick_Collectable();
                              Destroy(m_object_being_displayed);
                     }
-                    m_collection_script_of_object_being_displayed = (Collection)((Transform)touched_object.transform.parent).GetComponent(typeof(Collection));
+                    m_collection_script_of_object_being_displayed = (Collection)touched_object.transform.parent.GetComponent(typeof(Collection));
                     GameObject trink_prefab = m_collection_script_of_object_being_displayed.Clicked_Collectable(touched_object);
                     
                     GameObject trink_display = (GameObject)Instantiate(trink_prefab, TRANS_SELECTED_SPAWN_POINT.position, touched_object.transform.rotation);
@@ -666,8 +665,5 @@ public class CollectionsManager : MonoBehaviour {
                                       }
                               }
             }
-    }
-    
-    public virtual void Main() {
     }
 }
